@@ -1,0 +1,159 @@
+using BepInEx;
+using BepInEx.Configuration;
+using HarmonyLib;
+using Steamworks;
+using System;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace ZalleVan
+{
+    [HarmonyPatch]
+    public class ClientBypassCheck
+
+    {
+        public static void RPC_AdminRequestAntiCheatBypass(long sender, ZPackage pkg)
+        {
+        }
+        public static void RPC_RequestTestConnectionAntiCheat(long sender, ZPackage pkg)
+        {
+        }
+        public static void RPC_ModRequestAntiCheatBypass(long sender, ZPackage pkg)
+        {
+        }
+        public static void RPC_RequestLoadedDLLS(long sender, ZPackage pkg)
+        {
+        }
+        public static void RPC_RequestAntiCheatBypass(long sender, ZPackage pkg)
+        {
+        }
+
+        public static void RPC_RequestBadRequestMsgAntiCheat(long sender, ZPackage pkg)
+        {
+        }
+
+        public static void RPC_AdminEventAntiCheatBypass(long sender, ZPackage pkg)
+        {
+            if (sender != ZNet.instance.GetServerPeer().m_uid)
+            {
+                return;
+            }
+            if (ZalleVan.AdminbypassedUser)
+            {
+                return;
+            }
+            ZalleVan.AcLogger.LogInfo("[ Admin Bypass Check Accepted ]");
+            Chat.m_instance.AddString("[AntiCheat]", "Admin bypass accepted.", Talker.Type.Normal);
+            ZalleVan.AdminbypassedUser = true;
+            return;
+        }
+
+        public static void RPC_EventTestConnectionAntiCheat(long sender, ZPackage pkg)
+        {
+            ZalleVan.AcLogger.LogInfo("[ Test Connection Accepted ]");
+        }
+
+        public static void RPC_ModEventAntiCheatBypass(long sender, ZPackage pkg)
+        {
+            if (sender != ZNet.instance.GetServerPeer().m_uid)
+            {
+                return;
+            }
+            if (ZalleVan.ModbypassedUser)
+            {
+                return;
+            }
+            ZalleVan.AcLogger.LogInfo("[ Mod Bypass Check Accepted ]");
+            Chat.m_instance.AddString("[AntiCheat]", "Mod bypass accepted.", Talker.Type.Normal);
+            ZalleVan.ModbypassedUser = true;
+            return;
+        }
+
+        public static void RPC_EventLoadedDLLS(long sender, ZPackage pkg)
+        {
+            string dLLused;
+            ZalleVan.AcLogger.LogInfo("[ Loaded DLL Check Received ]");
+            if (sender != ZNet.instance.GetServerPeer().m_uid)
+            {
+                return;
+            }
+            if (pkg == null)
+            {
+                return;
+            }
+            if (pkg.Size() <= 0)
+            {
+                return;
+            }
+            bool flag = pkg.ReadBool();
+            dLLused = pkg.ReadString();
+            if (flag)
+            {
+                ZalleVan.dllSecurity = true;
+                ZalleVan.DLLUsed = dLLused;
+                return;
+            }
+        }
+
+        public static void RPC_EventDifferentLoadedDLLS(long sender, ZPackage pkg)
+        {
+            string str;
+            if (sender != ZNet.instance.GetServerPeer().m_uid)
+            {
+                return;
+            }
+            if (pkg == null)
+            {
+                return;
+            }
+            if (pkg.Size() <= 0)
+            {
+                return;
+            }
+            bool flag = pkg.ReadBool();
+            str = pkg.ReadString();
+            if (!flag)
+            {
+                return;
+            }
+            ZalleVan.hm = true;
+            ZalleVan.DLLUsed = str;
+            if (ZalleVan.AdminbypassedUser)
+            {
+                return;
+            }
+            if (!ZalleVan.ModbypassedUser)
+            {
+                ZalleVan.ConnectionError = "[ AntiCheat ]" + Environment.NewLine + "Your loaded plugins do not match the server.";
+                ZalleVan.AcLogger.LogError("Plugins that do not match the server:" + Environment.NewLine + ZalleVan.DLLUsed.Replace(",", Environment.NewLine));
+                ZalleVan.SendBadRequestMsg("Plugins that do not match the server: " + ZalleVan.DLLUsed, sender);
+                return;
+            }
+            ZalleVan.ConnectionError = "[ AntiCheat ]" + Environment.NewLine + "Your loaded plugins do not match the server (mod bypass active).";
+            ZalleVan.AcLogger.LogError("Plugins that do not match the server (mod bypass active):" + Environment.NewLine + ZalleVan.DLLUsed.Replace(",", Environment.NewLine));
+            ZalleVan.SendBadRequestMsg("Plugins that do not match the server (mod bypass active): " + ZalleVan.DLLUsed, sender);
+        }
+
+        public static void RPC_EventBadRequestMsgAntiCheat(long sender, ZPackage pkg)
+        {
+            string s;
+            if (sender != ZNet.instance.GetServerPeer().m_uid)
+            {
+                return;
+            }
+            if (pkg == null)
+            {
+                return;
+            }
+            if (pkg.Size() <= 0)
+            {
+                return;
+            }
+            s = pkg.ReadString();
+            if (s != "")
+            {
+                Chat.m_instance.AddString("[AntiCheat]", "[ " + s + " ]", Talker.Type.Normal);
+            }
+        }
+    }
+}
