@@ -1,7 +1,6 @@
 using BepInEx;
 using BepInEx.Configuration;
 using HarmonyLib;
-using Steamworks;
 using System;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -89,7 +88,7 @@ namespace ZalleVan
             dLLused = pkg.ReadString();
             if (flag)
             {
-                ZalleVan.dllSecurity = true;
+                ZalleVan.cy = true;
                 ZalleVan.DLLUsed = dLLused;
                 return;
             }

@@ -22,7 +22,6 @@ public abstract class FileHandler
     private const string WebhookFileHeader = "# This file contains all of the banned modded dlls.# Theres dlls that don't relate to cheats, although they were banned due to being used by mod menu developers.!";
     private const string WebhookFileNote = "# Any dlls placed after a '#' is purely manual and not required.";
     private const string DefaultWebhookEntry = "BanlistDllHere";
-    private const string WebhookFilter = "# Theres dlls that don't relate to cheats, although they were banned due to being used by mod menu developers.!";
 
     public static void BanlistCreate()
     {
@@ -92,10 +91,10 @@ public abstract class FileHandler
         }
 
         ZalleVan.ListDLL = File.ReadAllLines(Paths.BepInExRootPath + Path.DirectorySeparatorChar + ZalleVan.BannedFileName).Select(x => x.Trim()).ToList();
-        ZalleVan.WebhookLink = File.ReadAllLines(Paths.BepInExRootPath + ZalleVan.BanlistFileName).Select(l => l.Trim()).Where(l => !l.Contains(WebhookFilter)).ToList();
-        if (!ZalleVan.WebhookLink.Contains(DefaultWebhookEntry))
+        ZalleVan.WebhookLink = File.ReadAllLines(Paths.BepInExRootPath + ZalleVan.BanlistFileName).Select(l => l.Trim()).Where(l => !l.StartsWith("#")).ToList();
+        if (ZalleVan.WebhookLink.Contains(DefaultWebhookEntry))
         {
-            ZalleVan.WebhookLink.Add(DefaultWebhookEntry);
+            ZalleVan.WebhookLink.Remove(DefaultWebhookEntry);
         }
     }
 
@@ -206,10 +205,10 @@ public abstract class FileHandler
         }
 
         ZalleVan.ListDLL = File.ReadAllLines(Paths.BepInExRootPath + Path.DirectorySeparatorChar + ZalleVan.WhitelistFileName).Select(x => x.Trim()).ToList();
-        ZalleVan.WebhookLink = File.ReadAllLines(Paths.BepInExRootPath + ZalleVan.BanlistFileName).Select(l => l.Trim()).Where(l => !l.Contains(WebhookFilter)).ToList();
-        if (!ZalleVan.WebhookLink.Contains(DefaultWebhookEntry))
+        ZalleVan.WebhookLink = File.ReadAllLines(Paths.BepInExRootPath + ZalleVan.BanlistFileName).Select(l => l.Trim()).Where(l => !l.StartsWith("#")).ToList();
+        if (ZalleVan.WebhookLink.Contains(DefaultWebhookEntry))
         {
-            ZalleVan.WebhookLink.Add(DefaultWebhookEntry);
+            ZalleVan.WebhookLink.Remove(DefaultWebhookEntry);
         }
     }
 
@@ -245,10 +244,10 @@ public abstract class FileHandler
         {
             ZalleVan.ClientFoundDLLs.Add(pluginInfo.Metadata.Name);
             ZalleVan.ClientFoundDLLs.Add(Path.GetFileName(pluginInfo.Location.Replace(Paths.PluginPath + Path.DirectorySeparatorChar, "")));
-            using (StreamWriter streamwriter = File.AppendText(Paths.PluginPath + @"\ModDetails.txt"))
+            using (StreamWriter streamwriter = File.AppendText(Paths.PluginPath + Path.DirectorySeparatorChar + "ModDetails.txt"))
             {
                 streamwriter.WriteLine(pluginInfo.Metadata.Name);
-                using (StreamWriter streamwriter4 = File.AppendText(Paths.PluginPath + @"\ModInfos.txt"))
+                using (StreamWriter streamwriter4 = File.AppendText(Paths.PluginPath + Path.DirectorySeparatorChar + "ModInfos.txt"))
                 {
                     streamwriter4.WriteLine(Path.GetFileName(pluginInfo.Location.Replace(Paths.PluginPath + Path.DirectorySeparatorChar, "")));
                 }

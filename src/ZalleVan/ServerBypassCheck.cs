@@ -25,7 +25,7 @@ public class ServerBypassCheck
         ZalleVan.AcLogger.LogInfo("Received anti cheat bypass request");
         string hostName = peer.m_rpc.m_socket.GetHostName();
         List<string> bypassFile = File
-            .ReadAllLines(Paths.ConfigPath + "/ZalleVan/" + ZalleVan.ModbypassFileName).ToList();
+            .ReadAllLines(Paths.BepInExRootPath + Path.DirectorySeparatorChar + ZalleVan.ModbypassFileName).ToList();
         if (ZNet.instance.m_adminList.Contains(hostName))
         {
             ZalleVan.AcLogger.LogWarning("Admins DID send ZalleVan status: " + hostName);
@@ -97,19 +97,20 @@ public class ServerBypassCheck
         BepInEx.Configuration.ConfigEntry<bool> steroidCheck = ZalleVan.UseWhitelistInsteadOfBlacklist;
         if (steroidCheck is null || steroidCheck.Value)
         {
-            receivedDLLsString = "/ZalleVan/Whitelist.txt";
+            receivedDLLsString = ZalleVan.WhitelistFileName;
         }
         else
         {
-            receivedDLLsString = "/ZalleVan/Blacklist.txt";
+            receivedDLLsString = ZalleVan.BannedFileName;
         }
 
-        List<string> listedDLLs = File.ReadAllLines(Paths.ConfigPath + receivedDLLsString)
+        List<string> listedDLLs = File.ReadAllLines(Paths.BepInExRootPath + Path.DirectorySeparatorChar + receivedDLLsString)
             .Select(l => l.Trim())
             .Where(l => !l.StartsWith("#"))
             .ToList();
-        List<string> receivedWhitelisttoReload = File
-            .ReadAllLines(Paths.ConfigPath + "/ZalleVan/" + ZalleVan.GreyListFileName)
+        List<string> receivedWhitelisttoReload = (steroidCheck is null || steroidCheck.Value
+                ? File.ReadAllLines(Paths.BepInExRootPath + Path.DirectorySeparatorChar + ZalleVan.GreyListFileName)
+                : Array.Empty<string>())
             .Select(c => c.Trim())
             .Where(c => !c.StartsWith("#"))
             .ToList();

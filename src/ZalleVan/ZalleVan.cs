@@ -68,6 +68,10 @@ namespace ZalleVan
 
         public static readonly string GreyListFileName;
 
+        public static readonly string BanlistFileName = Path.DirectorySeparatorChar + "Webhooks.txt";
+
+        public static bool ForceMapControl;
+
         public static readonly ManualLogSource AcLogger;
 
         private static int checkCounter;
@@ -349,7 +353,7 @@ namespace ZalleVan
                 }
                 baseName = typeDefinition != null ? AB.cJ(typeDefinition, AB.p4v) : null;
             }
-            while (Lr.cJ(baseName, rx.cJ(11732, rx.m9), Lr.Q4x));
+            while (typeDefinition != null && Lr.cJ(baseName, rx.cJ(11732, rx.m9), Lr.Q4x));
             return result;
         }
 
@@ -438,6 +442,13 @@ namespace ZalleVan
             L4Z.cJ(R8.cJ(R8.MT), sender, rx.cJ(12052, rx.m9), new object[] { zPackage }, L4Z.T4A);
         }
 
+        public static void SendBadRequestMsg(string message, long sender)
+        {
+            ZPackage zPackage = new ZPackage();
+            N2.cJ(zPackage, message, N2.i4O);
+            L4Z.cJ(R8.cJ(R8.MT), sender, "ZalleVan_RequestBadRequestMsgAntiCheat", new object[] { zPackage }, L4Z.T4A);
+        }
+
         private ConfigEntry<T> config<T>(string group, string name, T value, ConfigDescription description, bool synchronizedSetting = true)
         {
             ConfigEntry<T> configEntry = M4R.cJ(this, M4R.s4N).Bind(group, name, value, description);
@@ -495,6 +506,34 @@ namespace ZalleVan
         private class ConfigurationManagerAttributes
         {
             public bool? Browsable = false;
+        }
+
+        internal static class Strings
+        {
+            internal const string MapExploreError = "KNOWN BAD USERS CAN'T EXPLORE THE MAP!";
+            internal const string DamageLogFormat = " [{3}-DAMAGE]!\nRequest from player: {0} is @{1}\nwith total damage amount of {2}\n";
+            internal const string DamageError = "KNOWN BAD USERS CAN'T JOIN!";
+            internal static readonly string SendMessageRpc = rx.cJ(11980, rx.m9);
+            internal static readonly string SendChatMessageRpc = rx.cJ(12052, rx.m9);
+            internal const string ErrorRpc = "Error";
+            internal const string RequestMethod = "POST";
+            internal const string RequestContentType = "application/json";
+            internal const string EmbedStart = "{\"embeds\":[{\"title\":\"Anti-cheat report\",\"description\":\"Player: ";
+            internal const string EmbedReasonLabel = "\\nReason: ";
+            internal const string InfoSeparator = "\\n";
+            internal const string EmbedServerLabel = "\\nServer: ";
+            internal const string EmbedChatServerLabel = "\\nChat on server: ";
+            internal const string EmbedEnd = "\"}]}";
+            internal const string NoWebhookConfigured = "No webhook link is configured, the report is only logged.";
+            internal const string LogPlayerLabel = "Player: ";
+            internal const string LogHostLabel = ", host: ";
+            internal const string LogReasonLabel = ", reason: ";
+            internal const string LogInfoLabel = ", info: ";
+            internal const string LogSeparatorReplacement = " | ";
+            internal const string FilterFirstFrom = "\\";
+            internal const string FilterFirstTo = "\\\\";
+            internal const string FilterSecondFrom = "\"";
+            internal const string FilterSecondTo = "\\\"";
         }
     }
 }

@@ -31,18 +31,18 @@ public class RPC
 			return;
 		}
 		ZalleVan.AcLogger.LogInfo((object)"Client: RPC Created.");
-		ZRoutedRpc.instance.Register<ZPackage>("RequestTestConnectionAntiCheat", new Action<long, ZPackage>(ClientBypassCheck.RPC_RequestTestConnectionAntiCheat));
-		ZRoutedRpc.instance.Register<ZPackage>("EventTestConnectionAntiCheat", new Action<long, ZPackage>(ClientBypassCheck.RPC_EventTestConnectionAntiCheat));
-		ZRoutedRpc.instance.Register<ZPackage>("RequestAntiCheatBypass", new Action<long, ZPackage>(ClientBypassCheck.RPC_RequestAntiCheatBypass));
-		ZRoutedRpc.instance.Register<ZPackage>("AdminRequestAntiCheatBypass", new Action<long, ZPackage>(ClientBypassCheck.RPC_AdminRequestAntiCheatBypass));
-		ZRoutedRpc.instance.Register<ZPackage>("AdminEventAntiCheatBypass", new Action<long, ZPackage>(ClientBypassCheck.RPC_AdminEventAntiCheatBypass));
-		ZRoutedRpc.instance.Register<ZPackage>("ModRequestAntiCheatBypass", new Action<long, ZPackage>(ClientBypassCheck.RPC_ModRequestAntiCheatBypass));
-		ZRoutedRpc.instance.Register<ZPackage>("ModEventAntiCheatBypass", new Action<long, ZPackage>(ClientBypassCheck.RPC_ModEventAntiCheatBypass));
-		ZRoutedRpc.instance.Register<ZPackage>("EventBadRequestMsgAntiCheat", new Action<long, ZPackage>(ClientBypassCheck.RPC_EventBadRequestMsgAntiCheat));
-		ZRoutedRpc.instance.Register<ZPackage>("RequestBadRequestMsgAntiCheat", new Action<long, ZPackage>(ClientBypassCheck.RPC_RequestBadRequestMsgAntiCheat));
-		ZRoutedRpc.instance.Register<ZPackage>("RequestLoadedDLLS", new Action<long, ZPackage>(ClientBypassCheck.RPC_RequestLoadedDLLS));
-		ZRoutedRpc.instance.Register<ZPackage>("EventLoadedDLLS", new Action<long, ZPackage>(ClientBypassCheck.RPC_EventLoadedDLLS));
-		ZRoutedRpc.instance.Register<ZPackage>("EventDifferentLoadedDLLS", new Action<long, ZPackage>(ClientBypassCheck.RPC_EventDifferentLoadedDLLS));
+		ZRoutedRpc.instance.Register<ZPackage>("ZalleVan_RequestSyncAntiCheat", new Action<long, ZPackage>(ClientBypassCheck.RPC_RequestTestConnectionAntiCheat));
+		ZRoutedRpc.instance.Register<ZPackage>("ZalleVan_EventSyncAntiCheat", new Action<long, ZPackage>(ClientBypassCheck.RPC_EventTestConnectionAntiCheat));
+		ZRoutedRpc.instance.Register<ZPackage>("ZalleVan_RequestAntiCheatBypass", new Action<long, ZPackage>(ClientBypassCheck.RPC_RequestAntiCheatBypass));
+		ZRoutedRpc.instance.Register<ZPackage>("ZalleVan_AdminRequestAntiCheatBypass", new Action<long, ZPackage>(ClientBypassCheck.RPC_AdminRequestAntiCheatBypass));
+		ZRoutedRpc.instance.Register<ZPackage>("ZalleVan_EventAdminBypass", new Action<long, ZPackage>(ClientBypassCheck.RPC_AdminEventAntiCheatBypass));
+		ZRoutedRpc.instance.Register<ZPackage>("ZalleVan_ModRequestAntiCheatBypass", new Action<long, ZPackage>(ClientBypassCheck.RPC_ModRequestAntiCheatBypass));
+		ZRoutedRpc.instance.Register<ZPackage>("ZalleVan_EventModBypass", new Action<long, ZPackage>(ClientBypassCheck.RPC_ModEventAntiCheatBypass));
+		ZRoutedRpc.instance.Register<ZPackage>("ZalleVan_EventBadRequestMsgAntiCheat", new Action<long, ZPackage>(ClientBypassCheck.RPC_EventBadRequestMsgAntiCheat));
+		ZRoutedRpc.instance.Register<ZPackage>("ZalleVan_RequestBadRequestMsgAntiCheat", new Action<long, ZPackage>(ClientBypassCheck.RPC_RequestBadRequestMsgAntiCheat));
+		ZRoutedRpc.instance.Register<ZPackage>("ZalleVan_RequestLoadedDLLs", new Action<long, ZPackage>(ClientBypassCheck.RPC_RequestLoadedDLLS));
+		ZRoutedRpc.instance.Register<ZPackage>("ZalleVan_EventLoadedDLLS", new Action<long, ZPackage>(ClientBypassCheck.RPC_EventLoadedDLLS));
+		ZRoutedRpc.instance.Register<ZPackage>("ZalleVan_EventDifferentLoadedDLLS", new Action<long, ZPackage>(ClientBypassCheck.RPC_EventDifferentLoadedDLLS));
 	}
 
 	[HarmonyPatch(typeof(Game), "_RequestRespawn")]
@@ -53,16 +53,16 @@ public class RPC
 		{
 			return;
 		}
-		ZRoutedRpc.instance.InvokeRoutedRPC(ZRoutedRpc.instance.GetServerPeerID(), "RequestTestConnectionAntiCheat", new object[1] { new ZPackage() });
+		ZRoutedRpc.instance.InvokeRoutedRPC(ZRoutedRpc.instance.GetServerPeerID(), "ZalleVan_RequestSyncAntiCheat", new object[1] { new ZPackage() });
 		if (!ZalleVan.AdminbypassedUser || !ZalleVan.ModbypassedUser)
 		{
-			ZRoutedRpc.instance.InvokeRoutedRPC(ZRoutedRpc.instance.GetServerPeerID(), "RequestAntiCheatBypass", new object[1] { new ZPackage() });
+			ZRoutedRpc.instance.InvokeRoutedRPC(ZRoutedRpc.instance.GetServerPeerID(), "ZalleVan_RequestAntiCheatBypass", new object[1] { new ZPackage() });
 		}
 		ZPackage val = new ZPackage();
 		ZalleVan.AcLogger.LogDebug((object)"Sending info to server: Plugins Loaded");
-		val.Write($"Client Detected Plugins: {ZalleVan.ClientFoundDLLs}");
+		val.Write(string.Join("=", ZalleVan.ClientFoundDLLs));
 		ZalleVan.PluginsAlreadyLoaded = true;
 		ZalleVan.AcLogger.LogDebug((object)"Sending info to server: Client Detected Plugins");
-		ZRoutedRpc.instance.InvokeRoutedRPC(ZRoutedRpc.instance.GetServerPeerID(), "RequestLoadedDLLS", new object[1] { val });
+		ZRoutedRpc.instance.InvokeRoutedRPC(ZRoutedRpc.instance.GetServerPeerID(), "ZalleVan_RequestLoadedDLLs", new object[1] { val });
 	}
 }
