@@ -15,14 +15,11 @@ namespace BepInEx
         {
             this.GUID = GUID;
             this.Name = Name;
-            this.Version = Version;
         }
 
         public string GUID { get; }
 
         public string Name { get; }
-
-        public string Version { get; }
     }
 
     public abstract class BaseUnityPlugin : MonoBehaviour
@@ -48,27 +45,18 @@ namespace BepInEx.Configuration
         public ConfigDescription(string description, object acceptableValues = null, params object[] tags)
         {
             Description = description;
-            Tags = tags;
         }
 
         public string Description { get; }
-
-        public object[] Tags { get; }
     }
 
     public class ConfigEntry<T>
     {
-        public ConfigEntry(string section, string key, T value, ConfigDescription description)
+        public ConfigEntry(T value, ConfigDescription description)
         {
-            Section = section;
-            Key = key;
             Value = value;
             Description = description;
         }
-
-        public string Section { get; }
-
-        public string Key { get; }
 
         public ConfigDescription Description { get; }
 
@@ -83,7 +71,7 @@ namespace BepInEx.Configuration
         {
             if (!entries.TryGetValue((section, key), out object entry))
             {
-                entry = new ConfigEntry<T>(section, key, defaultValue, configDescription);
+                entry = new ConfigEntry<T>(defaultValue, configDescription);
                 entries[(section, key)] = entry;
             }
 

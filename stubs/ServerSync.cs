@@ -24,10 +24,7 @@ namespace ServerSync
 
         public ConfigSync(string name)
         {
-            Name = name;
         }
-
-        public string Name { get; }
 
         public object LockingConfig { get; private set; }
 

@@ -94,13 +94,6 @@ namespace UnityEngine
         public float y;
         public float z;
 
-        public Vector3(float x, float y, float z)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-        }
-
         public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
     }
 
@@ -148,7 +141,6 @@ namespace UnityEngine
 
     public enum TextAnchor
     {
-        UpperLeft,
         MiddleCenter
     }
 

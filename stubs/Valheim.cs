@@ -276,10 +276,7 @@ public class Talker
 {
     public enum Type
     {
-        Whisper,
-        Normal,
-        Shout,
-        Ping
+        Normal
     }
 }
 
