@@ -11,6 +11,7 @@ using System.Reflection;
 using System.Threading;
 using BepInEx;
 using BepInEx.Bootstrap;
+using Mono.Cecil;
 using UnityEngine;
 using UnityEngine.Rendering;
 
@@ -86,6 +87,13 @@ public static class Host
         ZNet.m_ServerName = "Example server";
         GameObject world = new GameObject();
         ZNet.instance = world.AddComponent<ZNet>();
+        // The game's admins, one host name a line.
+        string admins = Path.Combine(Paths.BepInExRootPath, "adminlist.txt");
+        if (File.Exists(admins))
+        {
+            ZNet.instance.m_adminList.AddRange(File.ReadAllLines(admins).Select(line => line.Trim()).Where(line => line.Length > 0));
+        }
+
         ZRoutedRpc.instance = new ZRoutedRpc(server ? ServerId : ClientId);
         Chat.m_instance = world.AddComponent<Chat>();
         GameCamera.instance = world.AddComponent<GameCamera>();
@@ -105,6 +113,24 @@ public static class Host
         Plugin = new GameObject().AddComponent<ZalleVan.ZalleVan>();
         BepInPlugin metadata = typeof(ZalleVan.ZalleVan).GetCustomAttribute<BepInPlugin>();
         Chainloader.PluginInfos[metadata.GUID] = new PluginInfo { Metadata = metadata, Location = Path.Combine(Paths.PluginPath, Path.GetFileName(typeof(ZalleVan.ZalleVan).Assembly.Location)) };
+        // The other plug-ins, as the chain loader finds them: each plugins/ DLL's BepInPlugin types, read without loading it.
+        foreach (string dll in Directory.GetFiles(Paths.PluginPath, "*.dll", SearchOption.AllDirectories))
+        {
+            try
+            {
+                using ModuleDefinition module = ModuleDefinition.ReadModule(dll);
+                foreach (CustomAttribute attribute in module.Types.SelectMany(type => type.CustomAttributes).Where(attribute => attribute.AttributeType.FullName == typeof(BepInPlugin).FullName))
+                {
+                    string[] values = attribute.ConstructorArguments.Select(argument => (string)argument.Value).ToArray();
+                    Chainloader.PluginInfos[values[0]] = new PluginInfo { Metadata = new BepInPlugin(values[0], values[1], values[2]), Location = dll };
+                }
+            }
+            catch (BadImageFormatException)
+            {
+                // Not a .NET assembly: the chain loader passes it by.
+            }
+        }
+
         Message("Awake");
         Message("Start");
         Game = world.AddComponent<Game>();

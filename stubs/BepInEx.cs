@@ -1,8 +1,11 @@
-// Stand-in for BepInEx, the loader that finds, creates and configures the plug-in: its folders, an
-// in-memory configuration, a console log and the list of loaded plug-ins.
+// Stand-in for BepInEx, the loader that finds, creates and configures the plug-in: its folders, its
+// settings file, a console log and the list of loaded plug-ins.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using BepInEx.Configuration;
 using UnityEngine;
 
@@ -24,7 +27,12 @@ namespace BepInEx
 
     public abstract class BaseUnityPlugin : MonoBehaviour
     {
-        public ConfigFile Config { get; } = new ConfigFile();
+        protected BaseUnityPlugin()
+        {
+            Config = new ConfigFile(Path.Combine(Paths.ConfigPath, GetType().GetCustomAttribute<BepInPlugin>().GUID + ".cfg"));
+        }
+
+        public ConfigFile Config { get; }
     }
 
     public static class Paths
@@ -63,15 +71,50 @@ namespace BepInEx.Configuration
         public T Value { get; set; }
     }
 
+    // A settings file: "[Section]" lines, each followed by its "Key = Value" lines.
     public class ConfigFile
     {
+        private readonly string path;
+
         private readonly Dictionary<(string, string), object> entries = new Dictionary<(string, string), object>();
+
+        // The file's values, then those of the entries bound since that it did not hold.
+        private readonly Dictionary<(string section, string key), string> values = new Dictionary<(string, string), string>();
+
+        public ConfigFile(string path)
+        {
+            this.path = path;
+            string section = "";
+            foreach (string line in File.Exists(path) ? File.ReadAllLines(path).Select(line => line.Trim()) : Array.Empty<string>())
+            {
+                if (line.StartsWith("[") && line.EndsWith("]"))
+                {
+                    section = line.Substring(1, line.Length - 2);
+                }
+                else if (line.Contains('=') && !line.StartsWith("#"))
+                {
+                    string[] pair = line.Split('=', 2);
+                    values[(section, pair[0].Trim())] = pair[1].Trim();
+                }
+            }
+        }
 
         public ConfigEntry<T> Bind<T>(string section, string key, T defaultValue, ConfigDescription configDescription = null)
         {
             if (!entries.TryGetValue((section, key), out object entry))
             {
-                entry = new ConfigEntry<T>(defaultValue, configDescription);
+                if (values.TryGetValue((section, key), out string text))
+                {
+                    entry = new ConfigEntry<T>((T)Convert.ChangeType(text, typeof(T), CultureInfo.InvariantCulture), configDescription);
+                }
+                else
+                {
+                    entry = new ConfigEntry<T>(defaultValue, configDescription);
+                    values[(section, key)] = Convert.ToString(defaultValue, CultureInfo.InvariantCulture);
+                    Directory.CreateDirectory(Path.GetDirectoryName(path));
+                    File.WriteAllLines(path, values.GroupBy(value => value.Key.section).SelectMany(group => group.Select(value => $"{value.Key.key} = {value.Value}").Prepend($"[{group.Key}]").Append("")));
+                }
+
                 entries[(section, key)] = entry;
             }
 
