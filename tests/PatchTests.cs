@@ -81,6 +81,10 @@ public class PatchTests : HostTest
         Chat.m_instance.InputText();
         Assert.Equal(BadUser, Plugin.ConnectionError);
         Assert.Contains("is trying to use a command in the chatBox: /devcommands", Output);
+        Plugin.ConnectionError = "";
+        Player.m_localPlayer = null;
+        Chat.m_instance.InputText();
+        Assert.Equal(BadUser, Plugin.ConnectionError);
     }
 
     [Fact]

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.Json;
 using System.Threading.Tasks;
 using Xunit;
 using Plugin = ZalleVan.ZalleVan;
@@ -53,6 +54,7 @@ public class ServerTests : HostTest
         Server();
         System.IO.File.AppendAllText(File(Plugin.GreyListFileName), "\nGrey.dll");
         string whitelist = string.Join("=", System.IO.File.ReadAllLines(File(Plugin.WhitelistFileName)).Where(line => !line.StartsWith("#")));
+        System.IO.File.AppendAllText(File(Plugin.WhitelistFileName), "\n\n");
 
         Host.Deliver($"3 full ZalleVan_RequestLoadedDLLs {whitelist}=Grey.dll");
         Assert.DoesNotContain("[routed -> 3]", Output);
@@ -71,6 +73,8 @@ public class ServerTests : HostTest
         Host.Message("Start");
         Host.Deliver("7 banned ZalleVan_RequestLoadedDLLs Fine.dll=HaxKit");
         Assert.Contains("[routed -> 7] ZalleVan_EventLoadedDLLS true|HaxKit\n", Output);
+        Host.Deliver("8 clean ZalleVan_RequestLoadedDLLs Fine.dll");
+        Assert.DoesNotContain("[routed -> 8]", Output);
     }
 
     [Fact]
@@ -89,16 +93,16 @@ public class ServerTests : HostTest
         using HttpListener webhook = new HttpListener();
         webhook.Prefixes.Add(link);
         webhook.Start();
-        System.IO.File.AppendAllText(File("Webhooks.txt"), "\n" + link);
+        System.IO.File.AppendAllText(File("Webhooks.txt"), "\n\n" + link);
         Host.Message("Start");
 
-        Host.Deliver($"3 cheater {Plugin.Strings.SendMessageRpc} near the portal|flying");
+        Host.Deliver($"3 cheater {Plugin.Strings.SendMessageRpc} near the portal|flying \"low\"");
         Assert.Contains("[rpc -> cheater] Error 987654321", Output);
         Assert.Contains("[net] disconnected cheater", Output);
-        Assert.Contains("\\nReason: flying\\ncheater\\nServer: Example servernear the portal", Received(webhook));
+        Assert.Equal("Player: cheater\nReason: flying \"low\"\ncheater\nServer: Example servernear the portal", Received(webhook));
 
-        Host.Deliver($"4 talker {Plugin.Strings.SendChatMessageRpc} in chat|hello");
-        Assert.Contains("Player: talker\\nReason: hello\\ntalker\\nChat on server: Example serverin chat", Received(webhook));
+        Host.Deliver($"4 talker {Plugin.Strings.SendChatMessageRpc} in chat|say \"hi\"\t!");
+        Assert.Equal("Player: talker\nReason: say \"hi\"\t!\ntalker\nChat on server: Example serverin chat", Received(webhook));
     }
 
     private static string Received(HttpListener webhook)
@@ -109,6 +113,6 @@ public class ServerTests : HostTest
         string text = body.ReadToEnd();
         Assert.Equal("POST", request.Result.Request.HttpMethod);
         request.Result.Response.Close();
-        return text;
+        return JsonDocument.Parse(text).RootElement.GetProperty("embeds")[0].GetProperty("description").GetString();
     }
 }

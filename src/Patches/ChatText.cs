@@ -40,7 +40,7 @@ public abstract class ChatText
             return;
         }
 
-        Vector3 Playerpos = Player.m_localPlayer.transform.position;
+        Vector3? Playerpos = Player.m_localPlayer == null ? null : Player.m_localPlayer.transform.position;
         string worldName = ZNet.m_world.m_name;
         Log.LogError($"Player: {worldName} @{Playerpos} is trying to use a command in the chatBox: " + Chat.instance.m_input.text);
         ZalleVan.ZalleVan.ConnectionError = "KNOWN BAD USERS CAN'T JOIN!";

@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text.RegularExpressions;
 using ZalleVan;
 
 namespace Patches;
@@ -60,11 +61,12 @@ public abstract class RalriNix
                             using (var sw = new StreamWriter(t.Result))
                             {
                                 var message = ZalleVan.ZalleVan.Strings.EmbedStart +
-                                              sender1.m_playerName + ZalleVan.ZalleVan.Strings.EmbedReasonLabel + reason + ZalleVan.ZalleVan.Strings.InfoSeparator + sender1.m_rpc.GetSocket().GetHostName() +
-                                              ZalleVan.ZalleVan.Strings.EmbedServerLabel + ZNet.m_ServerName + extraInfo +
+                                              FilterSpecialChars(sender1.m_playerName) + ZalleVan.ZalleVan.Strings.EmbedReasonLabel + FilterSpecialChars(reason) + ZalleVan.ZalleVan.Strings.InfoSeparator + sender1.m_rpc.GetSocket().GetHostName() +
+                                              ZalleVan.ZalleVan.Strings.EmbedServerLabel + FilterSpecialChars(ZNet.m_ServerName) + FilterSpecialChars(extraInfo) +
                                               ZalleVan.ZalleVan.Strings.EmbedEnd;
-                                _ = sw.WriteLineAsync(message).ContinueWith(_ => current.GetResponseAsync());
+                                sw.WriteLine(message);
                             }
+                            current.GetResponse().Dispose();
                         });
                     }
                 }
@@ -128,11 +130,12 @@ public abstract class RalriNix
                             using (var sw = new StreamWriter(t.Result))
                             {
                                 var fixedMessage = ZalleVan.ZalleVan.Strings.EmbedStart +
-                                                   sender1.m_playerName + ZalleVan.ZalleVan.Strings.EmbedReasonLabel + message + ZalleVan.ZalleVan.Strings.InfoSeparator + sender1.m_rpc.GetSocket().GetHostName() +
-                                                   ZalleVan.ZalleVan.Strings.EmbedChatServerLabel + ZNet.m_ServerName + chatloc +
+                                                   FilterSpecialChars(sender1.m_playerName) + ZalleVan.ZalleVan.Strings.EmbedReasonLabel + FilterSpecialChars(message) + ZalleVan.ZalleVan.Strings.InfoSeparator + sender1.m_rpc.GetSocket().GetHostName() +
+                                                   ZalleVan.ZalleVan.Strings.EmbedChatServerLabel + FilterSpecialChars(ZNet.m_ServerName) + FilterSpecialChars(chatloc) +
                                                    ZalleVan.ZalleVan.Strings.EmbedEnd;
-                                _ = sw.WriteLineAsync(fixedMessage).ContinueWith(_ => current.GetResponseAsync());
+                                sw.WriteLine(fixedMessage);
                             }
+                            current.GetResponse().Dispose();
                         });
                     }
                 }
@@ -157,13 +160,14 @@ public abstract class RalriNix
     }
 
     /// <summary>
-    /// Filters special characters.
+    /// Filters special characters: escapes backslashes, quotes and control characters for a JSON string.
     /// </summary>
     /// <param name="s">String to filter.</param>
     /// <returns>Filtered string.</returns>
     internal static string FilterSpecialChars(string s)
     {
-        return s.Replace(ZalleVan.ZalleVan.Strings.FilterFirstFrom, ZalleVan.ZalleVan.Strings.FilterFirstTo).Replace(ZalleVan.ZalleVan.Strings.FilterSecondFrom, ZalleVan.ZalleVan.Strings.FilterSecondTo);
+        return Regex.Replace(s.Replace(ZalleVan.ZalleVan.Strings.FilterFirstFrom, ZalleVan.ZalleVan.Strings.FilterFirstTo).Replace(ZalleVan.ZalleVan.Strings.FilterSecondFrom, ZalleVan.ZalleVan.Strings.FilterSecondTo),
+            ZalleVan.ZalleVan.Strings.FilterControlChars, c => string.Format(ZalleVan.ZalleVan.Strings.FilterControlCharFormat, (int)c.Value[0]));
     }
 
     /// <summary>

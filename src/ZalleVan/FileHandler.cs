@@ -91,7 +91,7 @@ public abstract class FileHandler
         }
 
         ZalleVan.ListDLL = File.ReadAllLines(Paths.BepInExRootPath + Path.DirectorySeparatorChar + ZalleVan.BannedFileName).Select(x => x.Trim()).ToList();
-        ZalleVan.WebhookLink = File.ReadAllLines(Paths.BepInExRootPath + ZalleVan.BanlistFileName).Select(l => l.Trim()).Where(l => !l.StartsWith("#")).ToList();
+        ZalleVan.WebhookLink = File.ReadAllLines(Paths.BepInExRootPath + ZalleVan.BanlistFileName).Select(l => l.Trim()).Where(l => l != "" && !l.StartsWith("#")).ToList();
         if (ZalleVan.WebhookLink.Contains(DefaultWebhookEntry))
         {
             ZalleVan.WebhookLink.Remove(DefaultWebhookEntry);
@@ -205,7 +205,7 @@ public abstract class FileHandler
         }
 
         ZalleVan.ListDLL = File.ReadAllLines(Paths.BepInExRootPath + Path.DirectorySeparatorChar + ZalleVan.WhitelistFileName).Select(x => x.Trim()).ToList();
-        ZalleVan.WebhookLink = File.ReadAllLines(Paths.BepInExRootPath + ZalleVan.BanlistFileName).Select(l => l.Trim()).Where(l => !l.StartsWith("#")).ToList();
+        ZalleVan.WebhookLink = File.ReadAllLines(Paths.BepInExRootPath + ZalleVan.BanlistFileName).Select(l => l.Trim()).Where(l => l != "" && !l.StartsWith("#")).ToList();
         if (ZalleVan.WebhookLink.Contains(DefaultWebhookEntry))
         {
             ZalleVan.WebhookLink.Remove(DefaultWebhookEntry);

@@ -106,7 +106,7 @@ public class ServerBypassCheck
 
         List<string> listedDLLs = File.ReadAllLines(Paths.BepInExRootPath + Path.DirectorySeparatorChar + receivedDLLsString)
             .Select(l => l.Trim())
-            .Where(l => !l.StartsWith("#"))
+            .Where(l => l != "" && !l.StartsWith("#"))
             .ToList();
         List<string> receivedWhitelisttoReload = (steroidCheck is null || steroidCheck.Value
                 ? File.ReadAllLines(Paths.BepInExRootPath + Path.DirectorySeparatorChar + ZalleVan.GreyListFileName)
@@ -148,7 +148,7 @@ public class ServerBypassCheck
             ZRoutedRpc.instance.InvokeRoutedRPC(sender, "ZalleVan_EventLoadedDLLS", zpTransfer);
         }
 
-        if (listedDLLs.Except(allReceivedList).Any())
+        if ((steroidCheck is null || steroidCheck.Value) && listedDLLs.Except(allReceivedList).Any())
         {
             foreach (string missingDLL in listedDLLs.Except(allReceivedList).ToList())
             {

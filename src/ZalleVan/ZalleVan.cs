@@ -171,7 +171,16 @@ namespace ZalleVan
             {
                 foreach (Process process in kJf.cJ(kJf.SJH))
                 {
-                    string name = AB.cJ(AB.cJ(process, AB.LJe), AB.yJJ);
+                    string name;
+                    try
+                    {
+                        name = AB.cJ(AB.cJ(process, AB.LJe), AB.yJJ);
+                    }
+                    catch
+                    {
+                        continue;
+                    }
+
                     bool isCheatTool = wJv.cJ(name, rx.cJ(10474, rx.m9), wJv.rJ9)
                         || wJv.cJ(name, rx.cJ(10488, rx.m9), wJv.rJ9)
                         || wJv.cJ(name, rx.cJ(10504, rx.m9), wJv.rJ9)
@@ -534,6 +543,8 @@ namespace ZalleVan
             internal const string FilterFirstTo = "\\\\";
             internal const string FilterSecondFrom = "\"";
             internal const string FilterSecondTo = "\\\"";
+            internal const string FilterControlChars = "[\\u0000-\\u001f]";
+            internal const string FilterControlCharFormat = "\\u{0:x4}";
         }
     }
 }

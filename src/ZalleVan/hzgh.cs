@@ -10,8 +10,7 @@ public abstract class RegTest
 	{
 		try
 		{
-			Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\LIGHTBULBD\\VEH", "speeduptest", (object)0);
-			return true;
+			return Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\LIGHTBULBD\\VEH", "speeduptest", null) != null;
 		}
 		catch
 		{
