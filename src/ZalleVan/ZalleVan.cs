@@ -4,9 +4,11 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using BepInEx;
 using BepInEx.Configuration;
 using BepInEx.Logging;
+using HarmonyLib;
 using Mono.Cecil;
 using ServerSync;
 using UnityEngine;
@@ -124,9 +126,9 @@ namespace ZalleVan
             ModCanBypassConsole = config(rx.cJ(8620, rx.m9), rx.cJ(9696, rx.m9), false, new ConfigDescription(rx.cJ(9760, rx.m9), null, new ConfigurationManagerAttributes()));
             ModCanBypassWeightLimit = config(rx.cJ(8620, rx.m9), rx.cJ(9944, rx.m9), false, new ConfigDescription(rx.cJ(9992, rx.m9), null, new ConfigurationManagerAttributes()));
             UseWhitelistInsteadOfBlacklist = config(rx.cJ(8490, rx.m9), rx.cJ(10206, rx.m9), true, rx.cJ(10270, rx.m9), synchronizedSetting: true);
-            VJ8.cJ(YJ1.cJ(YJ1.BJL), rx.cJ(5394, rx.m9), VJ8.mJT);
+            new Harmony(rx.cJ(5394, rx.m9)).PatchAll(Assembly.GetExecutingAssembly());
             checksActive = true;
-            VJX.cJ(rx.cJ(10426, rx.m9), VJX.CJn);
+            UnityEngine.Debug.Log(rx.cJ(10426, rx.m9));
         }
 
         private void Start()
@@ -134,28 +136,28 @@ namespace ZalleVan
             ConfigEntry<bool> whitelistEntry = UseWhitelistInsteadOfBlacklist;
             if (whitelistEntry != null && !whitelistEntry.Value)
             {
-                n4.cJ(n4.EJ5);
+                FileHandler.BanlistCreate();
             }
             else
             {
-                n4.cJ(n4.MJ0);
-                n4.cJ(n4.GJy);
+                FileHandler.WhitelistCreate();
+                FileHandler.GreyListCreate();
             }
 
-            if (hh.cJ(hh.FY) == GraphicsDeviceType.Null)
+            if (SystemInfo.graphicsDeviceType == GraphicsDeviceType.Null)
             {
                 return;
             }
 
-            WJQ.cJ(pa.cJ(UU.cJ(UU.oi), rx.cJ(10444, rx.m9), pa.ug), WJQ.IJB);
-            PJG.cJ(pa.cJ(UU.cJ(UU.oi), rx.cJ(8346, rx.m9), pa.ug), PJG.kJU);
-            PJG.cJ(pa.cJ(UU.cJ(UU.oi), rx.cJ(8410, rx.m9), pa.ug), PJG.kJU);
-            n4.cJ(n4.AJC);
+            Directory.CreateDirectory(Paths.PluginPath + rx.cJ(10444, rx.m9));
+            File.Delete(Paths.PluginPath + rx.cJ(8346, rx.m9));
+            File.Delete(Paths.PluginPath + rx.cJ(8410, rx.m9));
+            FileHandler.GetModList();
         }
 
         private void LateUpdate()
         {
-            if (EJ7.cJ(Player.m_localPlayer, null, EJ7.FJK))
+            if (Player.m_localPlayer != null)
             {
                 checkCounter++;
             }
@@ -169,37 +171,37 @@ namespace ZalleVan
             bool detected = false;
             try
             {
-                foreach (Process process in kJf.cJ(kJf.SJH))
+                foreach (Process process in Process.GetProcesses())
                 {
                     string name;
                     try
                     {
-                        name = AB.cJ(AB.cJ(process, AB.LJe), AB.yJJ);
+                        name = process.ProcessName.ToLower();
                     }
                     catch
                     {
                         continue;
                     }
 
-                    bool isCheatTool = wJv.cJ(name, rx.cJ(10474, rx.m9), wJv.rJ9)
-                        || wJv.cJ(name, rx.cJ(10488, rx.m9), wJv.rJ9)
-                        || wJv.cJ(name, rx.cJ(10504, rx.m9), wJv.rJ9)
-                        || wJv.cJ(name, rx.cJ(10520, rx.m9), wJv.rJ9)
-                        || wJv.cJ(name, rx.cJ(10534, rx.m9), wJv.rJ9)
-                        || wJv.cJ(name, rx.cJ(10552, rx.m9), wJv.rJ9)
-                        || wJv.cJ(name, rx.cJ(10572, rx.m9), wJv.rJ9)
-                        || wJv.cJ(name, rx.cJ(10586, rx.m9), wJv.rJ9)
-                        || wJv.cJ(AB.cJ(name, AB.yJJ), rx.cJ(10596, rx.m9), wJv.rJ9)
-                        || wJv.cJ(name, rx.cJ(10608, rx.m9), wJv.rJ9)
-                        || wJv.cJ(name, rx.cJ(10646, rx.m9), wJv.rJ9)
-                        || wJv.cJ(name, rx.cJ(10700, rx.m9), wJv.rJ9);
+                    bool isCheatTool = name.Contains(rx.cJ(10474, rx.m9))
+                        || name.Contains(rx.cJ(10488, rx.m9))
+                        || name.Contains(rx.cJ(10504, rx.m9))
+                        || name.Contains(rx.cJ(10520, rx.m9))
+                        || name.Contains(rx.cJ(10534, rx.m9))
+                        || name.Contains(rx.cJ(10552, rx.m9))
+                        || name.Contains(rx.cJ(10572, rx.m9))
+                        || name.Contains(rx.cJ(10586, rx.m9))
+                        || name.ToLower().Contains(rx.cJ(10596, rx.m9))
+                        || name.Contains(rx.cJ(10608, rx.m9))
+                        || name.Contains(rx.cJ(10646, rx.m9))
+                        || name.Contains(rx.cJ(10700, rx.m9));
                     if (!isCheatTool)
                     {
                         continue;
                     }
 
-                    Lz.cJ(process, Lz.tJa);
-                    PJG.cJ(pa.cJ(rx.cJ(10716, rx.m9), AB.cJ(process, AB.LJe), pa.ug), PJG.jJg);
+                    process.Kill();
+                    Msg(rx.cJ(10716, rx.m9) + process.ProcessName);
                     detectionReason = rx.cJ(10762, rx.m9);
                     detected = true;
                 }
@@ -209,97 +211,97 @@ namespace ZalleVan
             }
 
             Player player = Player.m_localPlayer;
-            if (EJ7.cJ(player, null, EJ7.FJK) && !AdminbypassedUser)
+            if (player != null && !AdminbypassedUser)
             {
                 if (cy && !ModbypassedUser)
                 {
                     detectionReason = DLLUsed;
-                    PJG.cJ(pa.cJ(rx.cJ(10790, rx.m9), DLLUsed, pa.ug), PJG.jJg);
+                    Msg(rx.cJ(10790, rx.m9) + DLLUsed);
                     detected = true;
-                    int count = TJr.cJ(cJm.cJ(player.m_nview, cJm.XJW), rx.cJ(10862, rx.m9), 0, TJr.sJ6);
-                    oJh.cJ(cJm.cJ(player.m_nview, cJm.XJW), rx.cJ(10862, rx.m9), count + 1, oJh.oJY);
+                    int count = player.m_nview.GetZDO().GetInt(rx.cJ(10862, rx.m9), 0);
+                    player.m_nview.GetZDO().Set(rx.cJ(10862, rx.m9), count + 1);
                 }
 
-                if (uy.cJ(player, uy.LJq) && !bJj.cJ(cJm.cJ(player.m_nview, cJm.XJW), rx.cJ(10896, rx.m9), false, bJj.IJD))
+                if (player.InGodMode() && !player.m_nview.GetZDO().GetBool(rx.cJ(10896, rx.m9), false))
                 {
                     if (!ModbypassedUser || !ModCanBypassGodMode.Value)
                     {
                         detectionReason = rx.cJ(10922, rx.m9);
-                        PJG.cJ(rx.cJ(10942, rx.m9), PJG.jJg);
+                        Msg(rx.cJ(10942, rx.m9));
                         detected = true;
                     }
                 }
 
-                if (player.m_debugFly && !bJj.cJ(cJm.cJ(player.m_nview, cJm.XJW), rx.cJ(10896, rx.m9), false, bJj.IJD))
+                if (player.m_debugFly && !player.m_nview.GetZDO().GetBool(rx.cJ(10896, rx.m9), false))
                 {
                     if (!ModbypassedUser || !ModCanBypassFlight.Value)
                     {
                         detectionReason = rx.cJ(10976, rx.m9);
-                        PJG.cJ(rx.cJ(10986, rx.m9), PJG.jJg);
+                        Msg(rx.cJ(10986, rx.m9));
                         detected = true;
                     }
                 }
 
-                if (uy.cJ(player, uy.sJl))
+                if (player.NoCostCheat())
                 {
                     if (!ModbypassedUser || !ModCanBypassNoCost.Value)
                     {
                         detectionReason = rx.cJ(11012, rx.m9);
-                        PJG.cJ(rx.cJ(11042, rx.m9), PJG.jJg);
+                        Msg(rx.cJ(11042, rx.m9));
                         detected = true;
                     }
                 }
 
-                if (NJI.cJ(NJI.tJt).m_freeFly)
+                if (GameCamera.instance.m_freeFly)
                 {
                     if (!ModbypassedUser || (ModbypassedUser && !ModCanBypassFreeFlyCam.Value))
                     {
                         detectionReason = rx.cJ(11084, rx.m9);
-                        PJG.cJ(rx.cJ(11120, rx.m9), PJG.jJg);
+                        Msg(rx.cJ(11120, rx.m9));
                         detected = true;
                     }
                 }
 
-                if (player.m_ghostMode && !bJj.cJ(cJm.cJ(player.m_nview, cJm.XJW), rx.cJ(10896, rx.m9), false, bJj.IJD))
+                if (player.m_ghostMode && !player.m_nview.GetZDO().GetBool(rx.cJ(10896, rx.m9), false))
                 {
                     if (!ModbypassedUser || !ModCanBypassGhostMode.Value)
                     {
                         detectionReason = rx.cJ(11166, rx.m9);
-                        PJG.cJ(rx.cJ(11190, rx.m9), PJG.jJg);
+                        Msg(rx.cJ(11190, rx.m9));
                         detected = true;
                     }
                 }
 
-                if (cJV.cJ(player, cJV.QJk) > 5000f || player.m_maxCarryWeight > 5000f)
+                if (player.GetMaxCarryWeight() > 5000f || player.m_maxCarryWeight > 5000f)
                 {
                     if (!ModbypassedUser || !ModCanBypassWeightLimit.Value)
                     {
                         detectionReason = rx.cJ(11228, rx.m9);
-                        PJG.cJ(rx.cJ(11272, rx.m9), PJG.jJg);
+                        Msg(rx.cJ(11272, rx.m9));
                         detected = true;
                     }
                 }
 
-                if (cJV.cJ(player, cJV.kJF) > 1000f)
+                if (player.GetMaxHealth() > 1000f)
                 {
                     detectionReason = rx.cJ(11338, rx.m9);
-                    PJG.cJ(rx.cJ(11372, rx.m9), PJG.jJg);
+                    Msg(rx.cJ(11372, rx.m9));
                     detected = true;
                 }
 
-                if (cJV.cJ(player, cJV.GJs) > 1000f)
+                if (player.GetMaxStamina() > 1000f)
                 {
                     detectionReason = rx.cJ(11464, rx.m9);
-                    PJG.cJ(rx.cJ(11372, rx.m9), PJG.jJg);
+                    Msg(rx.cJ(11372, rx.m9));
                     detected = true;
                 }
 
-                if (uy.cJ(player, uy.nJO) && !bJj.cJ(cJm.cJ(player.m_nview, cJm.XJW), rx.cJ(10896, rx.m9), false, bJj.IJD))
+                if (player.InDebugFlyMode() && !player.m_nview.GetZDO().GetBool(rx.cJ(10896, rx.m9), false))
                 {
                     if (!ModbypassedUser || !ModCanBypassFlight.Value)
                     {
                         detectionReason = rx.cJ(11500, rx.m9);
-                        PJG.cJ(rx.cJ(11516, rx.m9), PJG.jJg);
+                        Msg(rx.cJ(11516, rx.m9));
                         detected = true;
                     }
                 }
@@ -307,28 +309,28 @@ namespace ZalleVan
                 if (Fu)
                 {
                     detectionReason = rx.cJ(11552, rx.m9);
-                    PJG.cJ(rx.cJ(11590, rx.m9), PJG.jJg);
+                    Msg(rx.cJ(11590, rx.m9));
                     detected = true;
                 }
             }
 
-            if (EJ7.cJ(player, null, EJ7.FJK) & detected)
+            if (player != null & detected)
             {
                 Invoke(rx.cJ(11708, rx.m9), 2f);
                 checksActive = false;
                 cheatDetected = true;
-                HJZ.cJ(player.GetComponent<PlayerController>(), false, HJZ.JJA);
-                PJp.cJ(CursorLockMode.None, PJp.WJo);
-                mJR.cJ(false, mJR.qJN);
+                player.GetComponent<PlayerController>().enabled = false;
+                Cursor.lockState = CursorLockMode.None;
+                Cursor.visible = false;
             }
 
-            if (!EJ7.cJ(player, null, EJ7.FJK) && detected)
+            if (player == null && detected)
             {
                 Invoke(rx.cJ(11708, rx.m9), 2f);
                 checksActive = false;
                 cheatDetected = true;
-                PJp.cJ(CursorLockMode.None, PJp.WJo);
-                mJR.cJ(false, mJR.qJN);
+                Cursor.lockState = CursorLockMode.None;
+                Cursor.visible = false;
             }
         }
 
@@ -339,8 +341,8 @@ namespace ZalleVan
                 return;
             }
 
-            wJP.cJ(MJS.cJ(MJS.YJc), wJP.cJ3);
-            windowRect = new Rect(0f, 0f, DJi.cJ(DJi.KJu), DJi.cJ(DJi.QJd));
+            GUI.backgroundColor = Color.black;
+            windowRect = new Rect(0f, 0f, Screen.width, Screen.height);
             windowRect = GUI.Window(432712245, windowRect, GUIBUILDER, "");
         }
 
@@ -352,115 +354,115 @@ namespace ZalleVan
             string baseName;
             do
             {
-                result.AddRange(Enumerable.Where(typeDefinition != null ? gJ2.cJ(typeDefinition, gJ2.oJb) : null,
-                    attribute => Lr.cJ(AB.cJ(PJz.cJ(attribute, PJz.w4P), AB.p4v), AB.cJ(type, AB.W43), Lr.B6)));
-                TypeReference baseType = typeDefinition != null ? PJz.cJ(typeDefinition, PJz.j4M) : null;
-                typeDefinition = baseType == null ? null : D4J.cJ(baseType, D4J.z44);
+                result.AddRange(Enumerable.Where(typeDefinition != null ? typeDefinition.CustomAttributes : null,
+                    attribute => attribute.AttributeType.FullName == type.FullName));
+                TypeReference baseType = typeDefinition != null ? typeDefinition.BaseType : null;
+                typeDefinition = baseType == null ? null : baseType.Resolve();
                 if (!inherit)
                 {
                     break;
                 }
-                baseName = typeDefinition != null ? AB.cJ(typeDefinition, AB.p4v) : null;
+                baseName = typeDefinition != null ? typeDefinition.FullName : null;
             }
-            while (typeDefinition != null && Lr.cJ(baseName, rx.cJ(11732, rx.m9), Lr.Q4x));
+            while (typeDefinition != null && baseName != rx.cJ(11732, rx.m9));
             return result;
         }
 
         public static string Fetch()
         {
-            HttpWebRequest webRequest = (HttpWebRequest)D49.cJ(rx.cJ(11762, rx.m9), D49.j41);
-            w4L.cJ(webRequest, DecompressionMethods.GZip, w4L.a48);
-            using (HttpWebResponse httpWebResponse = (HttpWebResponse)l4T.cJ(webRequest, l4T.Y4X))
-            using (Stream responseStream = k4n.cJ(httpWebResponse, k4n.y45))
+            HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(rx.cJ(11762, rx.m9));
+            webRequest.AutomaticDecompression = DecompressionMethods.GZip;
+            using (HttpWebResponse httpWebResponse = (HttpWebResponse)webRequest.GetResponse())
+            using (Stream responseStream = httpWebResponse.GetResponseStream())
             using (StreamReader streamReader = new StreamReader(responseStream))
             {
-                return AB.cJ(streamReader, AB.L40);
+                return streamReader.ReadToEnd();
             }
         }
 
         private void GUIBUILDER(int windowId)
         {
-            GUIStyle gUIStyle = new GUIStyle(Q4B.cJ(J4y.cJ(J4y.f4Q), Q4B.r4G));
-            W4U.cJ(gUIStyle, 50, W4U.C4C);
-            e47.cJ(gUIStyle, FontStyle.Bold, e47.n4K);
-            t4a.cJ(e4f.cJ(gUIStyle, e4f.j4H), MJS.cJ(MJS.a4e), t4a.Q4g);
-            t4a.cJ(e4f.cJ(gUIStyle, e4f.P4m), MJS.cJ(MJS.a4e), t4a.Q4g);
-            k4W.cJ(gUIStyle, TextAnchor.MiddleCenter, k4W.J4r);
+            GUIStyle gUIStyle = new GUIStyle(GUI.skin.label);
+            gUIStyle.fontSize = 50;
+            gUIStyle.fontStyle = FontStyle.Bold;
+            gUIStyle.normal.textColor = Color.red;
+            gUIStyle.hover.textColor = Color.red;
+            gUIStyle.alignment = TextAnchor.MiddleCenter;
 
             string text = cheatDetected
-                ? pa.cJ(rx.cJ(11858, rx.m9), Lf.cJ(detectionReason, rx.cJ(762, rx.m9), UU.cJ(UU.uC), Lf.tH), pa.ug)
+                ? rx.cJ(11858, rx.m9) + detectionReason.Replace(rx.cJ(762, rx.m9), Environment.NewLine)
                 : rx.cJ(11810, rx.m9);
 
-            if (!L46.cJ(new Rect(0f, 0f, DJi.cJ(DJi.KJu), DJi.cJ(DJi.QJd)), text, gUIStyle, L46.L4h))
+            if (!GUI.Button(new Rect(0f, 0f, Screen.width, Screen.height), text, gUIStyle))
             {
                 return;
             }
 
-            PJp.cJ(CursorLockMode.None, PJp.WJo);
-            mJR.cJ(false, mJR.qJN);
-            n4.cJ(n4.I4Y);
+            Cursor.lockState = CursorLockMode.None;
+            Cursor.visible = false;
+            Application.Quit();
         }
 
         private void EXITCLIENT()
         {
-            n4.cJ(n4.I4Y);
+            Application.Quit();
         }
 
         private static void Msg(string s)
         {
-            if (EJ7.cJ(Player.m_localPlayer, null, EJ7.b4q))
+            if (Player.m_localPlayer == null)
             {
                 return;
             }
 
             ZPackage zPackage = new ZPackage();
             Player player = Player.m_localPlayer;
-            string text3 = UU.cJ(UU.g4j);
-            Vector3 vector = G4I.cJ(q4D.cJ(player, q4D.X4l), G4I.v4t);
+            string text3 = Environment.UserName;
+            Vector3 vector = player.transform.position;
             string text = ZNet.m_world.m_name;
-            string text2 = D4F.cJ(rx.cJ(11892, rx.m9), text, Q4V.cJ(rx.cJ(11930, rx.m9), vector, Q4V.p4k), s, D4F.M4s);
-            N2.cJ(zPackage, text2, N2.i4O);
-            N2.cJ(zPackage, text3, N2.i4O);
-            L4Z.cJ(R8.cJ(R8.MT), cX.cJ(R8.cJ(R8.MT), cX.Bn), rx.cJ(11980, rx.m9), new object[] { zPackage }, L4Z.T4A);
+            string text2 = rx.cJ(11892, rx.m9) + text + string.Format(rx.cJ(11930, rx.m9), vector) + s;
+            zPackage.Write(text2);
+            zPackage.Write(text3);
+            ZRoutedRpc.instance.InvokeRoutedRPC(ZRoutedRpc.instance.GetServerPeerID(), rx.cJ(11980, rx.m9), new object[] { zPackage });
         }
 
         public static void Msglogger(string s)
         {
-            if (EJ7.cJ(Player.m_localPlayer, null, EJ7.b4q))
+            if (Player.m_localPlayer == null)
             {
                 return;
             }
 
             ZPackage zPackage = new ZPackage();
             Player player = Player.m_localPlayer;
-            AB.cJ(player, AB.O4p);
-            string text3 = UU.cJ(UU.g4j);
-            cX.cJ(player, cX.O4o);
-            string text = pa.cJ(rx.cJ(762, rx.m9), s, pa.ug);
-            N2.cJ(zPackage, text, N2.i4O);
-            N2.cJ(zPackage, text3, N2.i4O);
-            L4Z.cJ(R8.cJ(R8.MT), cX.cJ(R8.cJ(R8.MT), cX.Bn), rx.cJ(11980, rx.m9), new object[] { zPackage }, L4Z.T4A);
+            player.GetPlayerName();
+            string text3 = Environment.UserName;
+            player.GetPlayerID();
+            string text = rx.cJ(762, rx.m9) + s;
+            zPackage.Write(text);
+            zPackage.Write(text3);
+            ZRoutedRpc.instance.InvokeRoutedRPC(ZRoutedRpc.instance.GetServerPeerID(), rx.cJ(11980, rx.m9), new object[] { zPackage });
         }
 
         public static void PostToDiscord(string s, long sender)
         {
             ZPackage zPackage = new ZPackage();
             string text = ZNet.m_world.m_name;
-            string text2 = b7.cJ(rx.cJ(11892, rx.m9), text, s, b7.CK);
-            N2.cJ(zPackage, text2, N2.i4O);
-            L4Z.cJ(R8.cJ(R8.MT), sender, rx.cJ(12052, rx.m9), new object[] { zPackage }, L4Z.T4A);
+            string text2 = rx.cJ(11892, rx.m9) + text + s;
+            zPackage.Write(text2);
+            ZRoutedRpc.instance.InvokeRoutedRPC(sender, rx.cJ(12052, rx.m9), new object[] { zPackage });
         }
 
         public static void SendBadRequestMsg(string message, long sender)
         {
             ZPackage zPackage = new ZPackage();
-            N2.cJ(zPackage, message, N2.i4O);
-            L4Z.cJ(R8.cJ(R8.MT), sender, "ZalleVan_RequestBadRequestMsgAntiCheat", new object[] { zPackage }, L4Z.T4A);
+            zPackage.Write(message);
+            ZRoutedRpc.instance.InvokeRoutedRPC(sender, "ZalleVan_RequestBadRequestMsgAntiCheat", new object[] { zPackage });
         }
 
         private ConfigEntry<T> config<T>(string group, string name, T value, ConfigDescription description, bool synchronizedSetting = true)
         {
-            ConfigEntry<T> configEntry = M4R.cJ(this, M4R.s4N).Bind(group, name, value, description);
+            ConfigEntry<T> configEntry = Config.Bind(group, name, value, description);
             configSync.AddConfigEntry(configEntry).SynchronizedConfig = synchronizedSetting;
             return configEntry;
         }
@@ -470,14 +472,8 @@ namespace ZalleVan
             return config(group, name, value, new ConfigDescription(description), synchronizedSetting);
         }
 
-        public ZalleVan()
-        {
-            n4.cJ(n4.Uv);
-        }
-
         static ZalleVan()
         {
-            n4.cJ(n4.Uv);
             knownPlugins = new List<string>();
             cy = false;
             hm = false;
@@ -493,12 +489,12 @@ namespace ZalleVan
             ListDLL = new List<string>();
             extraDlls = new List<string>();
             ClientFoundDLLs = new List<string>();
-            windowRect = new Rect(0f, 0f, DJi.cJ(DJi.KJu), DJi.cJ(DJi.QJd));
+            windowRect = new Rect(0f, 0f, Screen.width, Screen.height);
             ModbypassFileName = rx.cJ(12158, rx.m9);
             BannedFileName = rx.cJ(12204, rx.m9);
             WhitelistFileName = rx.cJ(12244, rx.m9);
             GreyListFileName = rx.cJ(12294, rx.m9);
-            AcLogger = h4S.cJ(rx.cJ(5394, rx.m9), h4S.k4c);
+            AcLogger = BepInEx.Logging.Logger.CreateLogSource(rx.cJ(5394, rx.m9));
             checkCounter = 500;
         }
 
