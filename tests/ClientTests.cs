@@ -46,7 +46,7 @@ public class ClientTests : HostTest
         Assert.DoesNotContain("no handler", Output);
         Assert.Contains("[ Test Connection Accepted ]", Output);
         Assert.True(Plugin.AdminbypassedUser);
-        Assert.True(Plugin.cy);
+        Assert.True(Plugin.dllSecurity);
     }
 
     private string[] Calls(long target) => Regex.Matches(Output, $@"^\[routed -> {target}\] (.*)$", RegexOptions.Multiline).Select(match => match.Groups[1].Value.TrimEnd()).ToArray();
@@ -58,12 +58,12 @@ public class ClientTests : HostTest
         Host.Deliver("9 other ZalleVan_EventAdminBypass");
         Host.Deliver("9 other ZalleVan_EventModBypass");
         Host.Deliver("9 other ZalleVan_EventLoadedDLLS true|Cheat.dll");
-        Assert.False(Plugin.AdminbypassedUser || Plugin.ModbypassedUser || Plugin.cy);
+        Assert.False(Plugin.AdminbypassedUser || Plugin.ModbypassedUser || Plugin.dllSecurity);
 
         Host.Deliver("1 server ZalleVan_EventLoadedDLLS false|Fine.dll");
-        Assert.False(Plugin.cy);
+        Assert.False(Plugin.dllSecurity);
         Host.Deliver("1 server ZalleVan_EventLoadedDLLS true|Cheat.dll");
-        Assert.True(Plugin.cy);
+        Assert.True(Plugin.dllSecurity);
         Assert.Equal("Cheat.dll", Plugin.DLLUsed);
 
         Host.Deliver("1 server ZalleVan_EventDifferentLoadedDLLS true|Jotunn");

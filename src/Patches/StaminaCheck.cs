@@ -12,7 +12,7 @@ public class StaminaCheck
 	{
 		if (v == 0f)
 		{
-			ZalleVan.ZalleVan.Fu = true;
+			ZalleVan.ZalleVan.infStam = true;
 		}
 	}
 
@@ -24,7 +24,7 @@ public class StaminaCheck
 		bool flag = v == 0f;
 		if (flag)
 		{
-			ZalleVan.ZalleVan.Fu = true;
+			ZalleVan.ZalleVan.infStam = true;
 		}
 	}
 }

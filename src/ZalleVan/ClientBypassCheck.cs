@@ -88,7 +88,7 @@ namespace ZalleVan
             dLLused = pkg.ReadString();
             if (flag)
             {
-                ZalleVan.cy = true;
+                ZalleVan.dllSecurity = true;
                 ZalleVan.DLLUsed = dLLused;
                 return;
             }
@@ -115,7 +115,7 @@ namespace ZalleVan
             {
                 return;
             }
-            ZalleVan.hm = true;
+            ZalleVan.dllMismatch = true;
             ZalleVan.DLLUsed = str;
             if (ZalleVan.AdminbypassedUser)
             {

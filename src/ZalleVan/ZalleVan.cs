@@ -30,11 +30,11 @@ namespace ZalleVan
 
         private static bool cheatDetected;
 
-        internal static bool cy;
+        internal static bool dllSecurity;
 
-        internal static bool hm;
+        internal static bool dllMismatch;
 
-        internal static bool Fu;
+        internal static bool infStam;
 
         public static bool PluginsAlreadyLoaded;
 
@@ -109,7 +109,7 @@ namespace ZalleVan
 
         public static ConfigEntry<bool> ModCanBypassWeightLimit;
 
-        internal static ZalleVan np;
+        internal static ZalleVan Instance;
 
         private void Awake()
         {
@@ -213,7 +213,7 @@ namespace ZalleVan
             Player player = Player.m_localPlayer;
             if (player != null && !AdminbypassedUser)
             {
-                if (cy && !ModbypassedUser)
+                if (dllSecurity && !ModbypassedUser)
                 {
                     detectionReason = DLLUsed;
                     Msg(rx.cJ(10790, rx.m9) + DLLUsed);
@@ -306,7 +306,7 @@ namespace ZalleVan
                     }
                 }
 
-                if (Fu)
+                if (infStam)
                 {
                     detectionReason = rx.cJ(11552, rx.m9);
                     Msg(rx.cJ(11590, rx.m9));
@@ -417,12 +417,12 @@ namespace ZalleVan
 
             ZPackage zPackage = new ZPackage();
             Player player = Player.m_localPlayer;
-            string text3 = Environment.UserName;
-            Vector3 vector = player.transform.position;
-            string text = ZNet.m_world.m_name;
-            string text2 = rx.cJ(11892, rx.m9) + text + string.Format(rx.cJ(11930, rx.m9), vector) + s;
-            zPackage.Write(text2);
-            zPackage.Write(text3);
+            string userName = Environment.UserName;
+            Vector3 position = player.transform.position;
+            string worldName = ZNet.m_world.m_name;
+            string message = rx.cJ(11892, rx.m9) + worldName + string.Format(rx.cJ(11930, rx.m9), position) + s;
+            zPackage.Write(message);
+            zPackage.Write(userName);
             ZRoutedRpc.instance.InvokeRoutedRPC(ZRoutedRpc.instance.GetServerPeerID(), rx.cJ(11980, rx.m9), new object[] { zPackage });
         }
 
@@ -434,22 +434,19 @@ namespace ZalleVan
             }
 
             ZPackage zPackage = new ZPackage();
-            Player player = Player.m_localPlayer;
-            player.GetPlayerName();
-            string text3 = Environment.UserName;
-            player.GetPlayerID();
-            string text = rx.cJ(762, rx.m9) + s;
-            zPackage.Write(text);
-            zPackage.Write(text3);
+            string userName = Environment.UserName;
+            string message = rx.cJ(762, rx.m9) + s;
+            zPackage.Write(message);
+            zPackage.Write(userName);
             ZRoutedRpc.instance.InvokeRoutedRPC(ZRoutedRpc.instance.GetServerPeerID(), rx.cJ(11980, rx.m9), new object[] { zPackage });
         }
 
         public static void PostToDiscord(string s, long sender)
         {
             ZPackage zPackage = new ZPackage();
-            string text = ZNet.m_world.m_name;
-            string text2 = rx.cJ(11892, rx.m9) + text + s;
-            zPackage.Write(text2);
+            string worldName = ZNet.m_world.m_name;
+            string message = rx.cJ(11892, rx.m9) + worldName + s;
+            zPackage.Write(message);
             ZRoutedRpc.instance.InvokeRoutedRPC(sender, rx.cJ(12052, rx.m9), new object[] { zPackage });
         }
 
@@ -475,9 +472,9 @@ namespace ZalleVan
         static ZalleVan()
         {
             knownPlugins = new List<string>();
-            cy = false;
-            hm = false;
-            Fu = false;
+            dllSecurity = false;
+            dllMismatch = false;
+            infStam = false;
             PluginsAlreadyLoaded = false;
             AdminbypassedUser = false;
             ModbypassedUser = false;
@@ -498,14 +495,14 @@ namespace ZalleVan
             checkCounter = 500;
         }
 
-        internal static bool Ng()
+        internal static bool IsMissing()
         {
-            return np == null;
+            return Instance == null;
         }
 
-        internal static ZalleVan Xb()
+        internal static ZalleVan GetInstance()
         {
-            return np;
+            return Instance;
         }
 
         private class ConfigurationManagerAttributes
