@@ -42,7 +42,7 @@ public abstract class RalriNix
 #pragma warning disable CS0162 // Unreachable code detected
         var extraInfo = pkg.ReadString();
         var reason = pkg.ReadString();
-        var sender1 = ZNet.instance.GetPeer(sender);
+        var peer = ZNet.instance.GetPeer(sender);
         if (ZalleVan.ZalleVan.WebhookLink != null)
         {
             if (ZalleVan.ZalleVan.WebhookLink.Any() && ZalleVan.ZalleVan.WebhookLink.Count > 0)
@@ -61,7 +61,7 @@ public abstract class RalriNix
                             using (var sw = new StreamWriter(t.Result))
                             {
                                 var message = ZalleVan.ZalleVan.Strings.EmbedStart +
-                                              FilterSpecialChars(sender1.m_playerName) + ZalleVan.ZalleVan.Strings.EmbedReasonLabel + FilterSpecialChars(reason) + ZalleVan.ZalleVan.Strings.InfoSeparator + sender1.m_rpc.GetSocket().GetHostName() +
+                                              FilterSpecialChars(peer.m_playerName) + ZalleVan.ZalleVan.Strings.EmbedReasonLabel + FilterSpecialChars(reason) + ZalleVan.ZalleVan.Strings.InfoSeparator + peer.m_rpc.GetSocket().GetHostName() +
                                               ZalleVan.ZalleVan.Strings.EmbedServerLabel + FilterSpecialChars(ZNet.m_ServerName) + FilterSpecialChars(extraInfo) +
                                               ZalleVan.ZalleVan.Strings.EmbedEnd;
                                 sw.WriteLine(message);
@@ -81,21 +81,21 @@ public abstract class RalriNix
 
                 try
                 {
-                    sender1.m_rpc.Invoke(ZalleVan.ZalleVan.Strings.ErrorRpc, 987654321);
-                    ZNet.instance.Disconnect(sender1);
+                    peer.m_rpc.Invoke(ZalleVan.ZalleVan.Strings.ErrorRpc, ZalleVan.ZalleVan.AntiCheatDisconnect);
+                    ZNet.instance.Disconnect(peer);
                 }
                 catch
                 {
-                    sender1.m_rpc.Invoke(ZalleVan.ZalleVan.Strings.ErrorRpc, 123456799);
-                    ZNet.instance.Disconnect(sender1);
+                    peer.m_rpc.Invoke(ZalleVan.ZalleVan.Strings.ErrorRpc, ZalleVan.ZalleVan.AntiCheatDisconnect2);
+                    ZNet.instance.Disconnect(peer);
                 }
                 return;
             }
         }
 
         ZalleVan.ZalleVan.AcLogger.LogWarning(ZalleVan.ZalleVan.Strings.NoWebhookConfigured);
-        ZalleVan.ZalleVan.AcLogger.LogWarning(ZalleVan.ZalleVan.Strings.LogPlayerLabel + sender1.m_playerName +
-                                                      ZalleVan.ZalleVan.Strings.LogHostLabel + sender1.m_rpc.GetSocket().GetHostName() +
+        ZalleVan.ZalleVan.AcLogger.LogWarning(ZalleVan.ZalleVan.Strings.LogPlayerLabel + peer.m_playerName +
+                                                      ZalleVan.ZalleVan.Strings.LogHostLabel + peer.m_rpc.GetSocket().GetHostName() +
                                                       ZalleVan.ZalleVan.Strings.LogReasonLabel + reason +
                                                       ZalleVan.ZalleVan.Strings.LogInfoLabel + extraInfo.Replace(ZalleVan.ZalleVan.Strings.InfoSeparator, ZalleVan.ZalleVan.Strings.LogSeparatorReplacement));
 #pragma warning restore CS0162 // Unreachable code detected
@@ -111,7 +111,7 @@ public abstract class RalriNix
 #pragma warning disable CS0162 // Unreachable code detected
         var chatloc = pkg.ReadString();
         var message = pkg.ReadString();
-        var sender1 = ZNet.instance.GetPeer(sender);
+        var peer = ZNet.instance.GetPeer(sender);
         if (ZalleVan.ZalleVan.WebhookLink != null)
         {
             if (ZalleVan.ZalleVan.WebhookLink.Any() && ZalleVan.ZalleVan.WebhookLink.Count > 0)
@@ -130,7 +130,7 @@ public abstract class RalriNix
                             using (var sw = new StreamWriter(t.Result))
                             {
                                 var fixedMessage = ZalleVan.ZalleVan.Strings.EmbedStart +
-                                                   FilterSpecialChars(sender1.m_playerName) + ZalleVan.ZalleVan.Strings.EmbedReasonLabel + FilterSpecialChars(message) + ZalleVan.ZalleVan.Strings.InfoSeparator + sender1.m_rpc.GetSocket().GetHostName() +
+                                                   FilterSpecialChars(peer.m_playerName) + ZalleVan.ZalleVan.Strings.EmbedReasonLabel + FilterSpecialChars(message) + ZalleVan.ZalleVan.Strings.InfoSeparator + peer.m_rpc.GetSocket().GetHostName() +
                                                    ZalleVan.ZalleVan.Strings.EmbedChatServerLabel + FilterSpecialChars(ZNet.m_ServerName) + FilterSpecialChars(chatloc) +
                                                    ZalleVan.ZalleVan.Strings.EmbedEnd;
                                 sw.WriteLine(fixedMessage);
@@ -152,8 +152,8 @@ public abstract class RalriNix
         }
 
         ZalleVan.ZalleVan.AcLogger.LogWarning(ZalleVan.ZalleVan.Strings.NoWebhookConfigured);
-        ZalleVan.ZalleVan.AcLogger.LogWarning(ZalleVan.ZalleVan.Strings.LogPlayerLabel + sender1.m_playerName +
-                                                      ZalleVan.ZalleVan.Strings.LogHostLabel + sender1.m_rpc.GetSocket().GetHostName() +
+        ZalleVan.ZalleVan.AcLogger.LogWarning(ZalleVan.ZalleVan.Strings.LogPlayerLabel + peer.m_playerName +
+                                                      ZalleVan.ZalleVan.Strings.LogHostLabel + peer.m_rpc.GetSocket().GetHostName() +
                                                       ZalleVan.ZalleVan.Strings.LogReasonLabel + message +
                                                       ZalleVan.ZalleVan.Strings.LogInfoLabel + chatloc.Replace(ZalleVan.ZalleVan.Strings.InfoSeparator, ZalleVan.ZalleVan.Strings.LogSeparatorReplacement));
 #pragma warning restore CS0162 // Unreachable code detected

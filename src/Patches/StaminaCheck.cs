@@ -21,8 +21,7 @@ public class StaminaCheck
 	/// </summary>
 	private static void Postfix(ref float v)
 	{
-		bool flag = v == 0f;
-		if (flag)
+		if (v == 0f)
 		{
 			ZalleVan.ZalleVan.infStam = true;
 		}

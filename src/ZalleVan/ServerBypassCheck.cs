@@ -14,7 +14,7 @@ public class ServerBypassCheck
     public static void RPC_RequestAntiCheatBypass(long sender, ZPackage pkg)
     {
         ZNetPeer peer = ZNet.instance.GetPeer(sender);
-        if ((object)peer == null)
+        if (peer == null)
         {
             var response = new ZPackage();
             response.Write("Bad request");
@@ -43,7 +43,7 @@ public class ServerBypassCheck
     {
         ZalleVan.AcLogger.LogInfo("Received anti cheat sync request");
         ZNetPeer peer = ZNet.instance.GetPeer(sender);
-        if ((object)peer == null)
+        if (peer == null)
         {
             var response = new ZPackage();
             response.Write("Sender peer is null");
@@ -72,43 +72,43 @@ public class ServerBypassCheck
         ZPackage response = new ZPackage();
         string[] allReceivedDLLs = pkg.ReadString().Trim().Split('=');
         List<string> allReceivedList = allReceivedDLLs.ToList();
-        List<string> filteredStringModify = allReceivedDLLs
+        List<string> dllNames = allReceivedDLLs
             .Where(dllName => dllName.Contains(".dll"))
             .ToList();
-        List<string> filteredStringNewCheck = allReceivedDLLs
+        List<string> otherFileNames = allReceivedDLLs
             .Where(dllName => !dllName.Contains(".dll"))
             .ToList();
 
-        for (int i = 0; i < filteredStringModify.Count; i += size)
+        for (int i = 0; i < dllNames.Count; i += size)
         {
-            var slicedDLLs = filteredStringModify.Skip(i).Take(size);
+            var slicedDLLs = dllNames.Skip(i).Take(size);
             ZalleVan.AcLogger.LogWarning("Checking loaded mods from - " + hostName +
                                              ", DLLs: " + string.Join("=", slicedDLLs));
         }
 
-        for (int i = 0; i < filteredStringNewCheck.Count; i += size)
+        for (int i = 0; i < otherFileNames.Count; i += size)
         {
-            var slicedFiles = filteredStringNewCheck.Skip(i).Take(size);
+            var slicedFiles = otherFileNames.Skip(i).Take(size);
             ZalleVan.AcLogger.LogWarning("Checking loaded mods from - " + hostName +
                                              ", other files: " + string.Join("=", slicedFiles));
         }
 
-        string receivedDLLsString = "";
-        BepInEx.Configuration.ConfigEntry<bool> steroidCheck = ZalleVan.UseWhitelistInsteadOfBlacklist;
-        if (steroidCheck is null || steroidCheck.Value)
+        string listFileName = "";
+        ConfigEntry<bool> whitelistMode = ZalleVan.UseWhitelistInsteadOfBlacklist;
+        if (whitelistMode is null || whitelistMode.Value)
         {
-            receivedDLLsString = ZalleVan.WhitelistFileName;
+            listFileName = ZalleVan.WhitelistFileName;
         }
         else
         {
-            receivedDLLsString = ZalleVan.BannedFileName;
+            listFileName = ZalleVan.BannedFileName;
         }
 
-        List<string> listedDLLs = File.ReadAllLines(Paths.BepInExRootPath + Path.DirectorySeparatorChar + receivedDLLsString)
+        List<string> listedDLLs = File.ReadAllLines(Paths.BepInExRootPath + Path.DirectorySeparatorChar + listFileName)
             .Select(l => l.Trim())
             .Where(l => l != "" && !l.StartsWith("#"))
             .ToList();
-        List<string> receivedWhitelisttoReload = (steroidCheck is null || steroidCheck.Value
+        List<string> greylistedDLLs = (whitelistMode is null || whitelistMode.Value
                 ? File.ReadAllLines(Paths.BepInExRootPath + Path.DirectorySeparatorChar + ZalleVan.GreyListFileName)
                 : Array.Empty<string>())
             .Select(c => c.Trim())
@@ -124,7 +124,7 @@ public class ServerBypassCheck
             if (listedDLLs.Contains(trimmed) && !ZalleVan.UseWhitelistInsteadOfBlacklist.Value)
                 receivedDLLs.Add(trimmed);
             else if (!listedDLLs.Contains(trimmed) && ZalleVan.UseWhitelistInsteadOfBlacklist.Value &&
-                     !receivedWhitelisttoReload.Contains(trimmed))
+                     !greylistedDLLs.Contains(trimmed))
                 receivedDLLs.Add(trimmed);
         }
 
@@ -148,7 +148,7 @@ public class ServerBypassCheck
             ZRoutedRpc.instance.InvokeRoutedRPC(sender, "ZalleVan_EventLoadedDLLS", zpTransfer);
         }
 
-        if ((steroidCheck is null || steroidCheck.Value) && listedDLLs.Except(allReceivedList).Any())
+        if ((whitelistMode is null || whitelistMode.Value) && listedDLLs.Except(allReceivedList).Any())
         {
             foreach (string missingDLL in listedDLLs.Except(allReceivedList).ToList())
             {
@@ -174,13 +174,13 @@ public class ServerBypassCheck
                                        string.Join(Environment.NewLine, differentDLLs));
         response.Write(string.Join("=", differentDLLs.Take(10)));
         ZRoutedRpc.instance.InvokeRoutedRPC(sender, "ZalleVan_EventDifferentLoadedDLLS", response);
-        peer.m_rpc.Invoke("ZalleVan_EventSyncAntiCheat", new object[] { 456789123 });
+        peer.m_rpc.Invoke("ZalleVan_EventSyncAntiCheat", new object[] { ZalleVan.AntiCheatDisconnect3 });
     }
 
     public static void RPC_RequestBadRequestMsgAntiCheat(long sender, ZPackage pkg)
     {
         ZNetPeer peer = ZNet.instance.GetPeer(sender);
-        if ((object)peer == null)
+        if (peer == null)
         {
             return;
         }

@@ -29,7 +29,7 @@ public class RPC
 		{
 			return;
 		}
-		ZalleVan.AcLogger.LogInfo((object)"Client: RPC Created.");
+		ZalleVan.AcLogger.LogInfo("Client: RPC Created.");
 		ZRoutedRpc.instance.Register<ZPackage>("ZalleVan_RequestSyncAntiCheat", new Action<long, ZPackage>(ClientBypassCheck.RPC_RequestTestConnectionAntiCheat));
 		ZRoutedRpc.instance.Register<ZPackage>("ZalleVan_EventSyncAntiCheat", new Action<long, ZPackage>(ClientBypassCheck.RPC_EventTestConnectionAntiCheat));
 		ZRoutedRpc.instance.Register<ZPackage>("ZalleVan_RequestAntiCheatBypass", new Action<long, ZPackage>(ClientBypassCheck.RPC_RequestAntiCheatBypass));
@@ -58,10 +58,10 @@ public class RPC
 			ZRoutedRpc.instance.InvokeRoutedRPC(ZRoutedRpc.instance.GetServerPeerID(), "ZalleVan_RequestAntiCheatBypass", new object[1] { new ZPackage() });
 		}
 		ZPackage val = new ZPackage();
-		ZalleVan.AcLogger.LogDebug((object)"Sending info to server: Plugins Loaded");
+		ZalleVan.AcLogger.LogDebug("Sending info to server: Plugins Loaded");
 		val.Write(string.Join("=", ZalleVan.ClientFoundDLLs));
 		ZalleVan.PluginsAlreadyLoaded = true;
-		ZalleVan.AcLogger.LogDebug((object)"Sending info to server: Client Detected Plugins");
+		ZalleVan.AcLogger.LogDebug("Sending info to server: Client Detected Plugins");
 		ZRoutedRpc.instance.InvokeRoutedRPC(ZRoutedRpc.instance.GetServerPeerID(), "ZalleVan_RequestLoadedDLLs", new object[1] { val });
 	}
 }
