@@ -105,8 +105,6 @@ public static class Host
             Player player = playerObject.AddComponent<Player>();
             player.m_nview = playerObject.AddComponent<ZNetView>();
             playerObject.AddComponent<PlayerController>();
-            player.m_playerName = "Player";
-            player.m_playerID = ClientId;
             Player.m_localPlayer = player;
         }
 

@@ -204,10 +204,6 @@ public class Player : Character
 {
     public static Player m_localPlayer;
 
-    public string m_playerName = "";
-
-    public long m_playerID;
-
     public bool m_debugFly;
 
     public bool m_ghostMode;
@@ -219,10 +215,6 @@ public class Player : Character
     public float m_maxStamina = 100f;
 
     public float m_stamina = 100f;
-
-    public string GetPlayerName() => m_playerName;
-
-    public long GetPlayerID() => m_playerID;
 
     public bool NoCostCheat() => m_noPlacementCost;
 
