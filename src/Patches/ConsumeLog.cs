@@ -16,8 +16,8 @@ namespace Patches
 
             // A crafter ID of zero means no player crafted the item, so no name is added; newlines
             // are removed so the entry stays on one log line.
-            string sn = item.m_crafterID != 0L ? $" by {item.m_crafterName.Replace("\n", "")}" : "";
-            ServerLog.Log($"[Player] consumed {item.m_shared.m_name}{sn}");
+            string craftedBy = item.m_crafterID != 0L ? $" by {item.m_crafterName.Replace("\n", "")}" : "";
+            ServerLog.Log($"[Player] consumed {item.m_shared.m_name}{craftedBy}");
         }
     }
 }

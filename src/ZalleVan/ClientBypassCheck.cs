@@ -84,9 +84,9 @@ namespace ZalleVan
             {
                 return;
             }
-            bool flag = pkg.ReadBool();
+            bool flagged = pkg.ReadBool();
             dLLused = pkg.ReadString();
-            if (flag)
+            if (flagged)
             {
                 ZalleVan.dllSecurity = true;
                 ZalleVan.DLLUsed = dLLused;
@@ -96,7 +96,7 @@ namespace ZalleVan
 
         public static void RPC_EventDifferentLoadedDLLS(long sender, ZPackage pkg)
         {
-            string str;
+            string differentDlls;
             if (sender != ZNet.instance.GetServerPeer().m_uid)
             {
                 return;
@@ -109,14 +109,14 @@ namespace ZalleVan
             {
                 return;
             }
-            bool flag = pkg.ReadBool();
-            str = pkg.ReadString();
-            if (!flag)
+            bool different = pkg.ReadBool();
+            differentDlls = pkg.ReadString();
+            if (!different)
             {
                 return;
             }
             ZalleVan.dllMismatch = true;
-            ZalleVan.DLLUsed = str;
+            ZalleVan.DLLUsed = differentDlls;
             if (ZalleVan.AdminbypassedUser)
             {
                 return;
@@ -135,7 +135,7 @@ namespace ZalleVan
 
         public static void RPC_EventBadRequestMsgAntiCheat(long sender, ZPackage pkg)
         {
-            string s;
+            string message;
             if (sender != ZNet.instance.GetServerPeer().m_uid)
             {
                 return;
@@ -148,10 +148,10 @@ namespace ZalleVan
             {
                 return;
             }
-            s = pkg.ReadString();
-            if (s != "")
+            message = pkg.ReadString();
+            if (message != "")
             {
-                Chat.m_instance.AddString("[AntiCheat]", "[ " + s + " ]", Talker.Type.Normal);
+                Chat.m_instance.AddString("[AntiCheat]", "[ " + message + " ]", Talker.Type.Normal);
             }
         }
     }

@@ -244,12 +244,12 @@ public abstract class FileHandler
         {
             ZalleVan.ClientFoundDLLs.Add(pluginInfo.Metadata.Name);
             ZalleVan.ClientFoundDLLs.Add(Path.GetFileName(pluginInfo.Location.Replace(Paths.PluginPath + Path.DirectorySeparatorChar, "")));
-            using (StreamWriter streamwriter = File.AppendText(Paths.PluginPath + Path.DirectorySeparatorChar + "ModDetails.txt"))
+            using (StreamWriter detailsWriter = File.AppendText(Paths.PluginPath + Path.DirectorySeparatorChar + "ModDetails.txt"))
             {
-                streamwriter.WriteLine(pluginInfo.Metadata.Name);
-                using (StreamWriter streamwriter4 = File.AppendText(Paths.PluginPath + Path.DirectorySeparatorChar + "ModInfos.txt"))
+                detailsWriter.WriteLine(pluginInfo.Metadata.Name);
+                using (StreamWriter infoWriter = File.AppendText(Paths.PluginPath + Path.DirectorySeparatorChar + "ModInfos.txt"))
                 {
-                    streamwriter4.WriteLine(Path.GetFileName(pluginInfo.Location.Replace(Paths.PluginPath + Path.DirectorySeparatorChar, "")));
+                    infoWriter.WriteLine(Path.GetFileName(pluginInfo.Location.Replace(Paths.PluginPath + Path.DirectorySeparatorChar, "")));
                 }
             }
         }
